@@ -311,7 +311,7 @@ namespace Com.HP.App.HPTools
     {
       try
       {
-        using (RegistryKey regKey = Registry.ClassesRoot.OpenSubKey("http\\shell\\open\\command"))
+        using (RegistryKey regKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("http\\shell\\open\\command"))
         {
           if (regKey != null)
           {
