@@ -16,7 +16,7 @@ namespace Com.HP.App.HPTools
 	/// <summary>
 	/// Summary description for Module
 	/// </summary>
-	internal class Module
+	public class Module
 	{
 		private IStartupModule _theModule;
 		private ModuleStatus _moduleStatus;

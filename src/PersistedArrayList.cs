@@ -23,6 +23,7 @@ namespace Com.HP.App.HPTools
 			switch (version.ToString(2))
 			{
 				case "1.0":
+					AddRange((object[])info.GetValue("Items", typeof(object[])));
 					break;
 				default:
 					string message = string.Format("PersistedArrayList: Version {0} is not supported.", version.ToString(2));
@@ -52,6 +53,7 @@ namespace Com.HP.App.HPTools
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			info.AddValue("Version", Version);
+			info.AddValue("Items", ToArray());
 		}
 				
 	}

@@ -23,7 +23,7 @@ namespace Com.HP.App.HPTools
 		/// <param name="context"></param>
 		protected PersistedHashtable(SerializationInfo info, StreamingContext context):base(info,context)
 		{
-			Version version = (Version)info.GetValue("Version", Version.GetType());
+			Version version = (Version)info.GetValue("PersistedHashtableVersion", Version.GetType());
 			switch (version.ToString(2))
 			{
 				case "1.0":
@@ -44,7 +44,7 @@ namespace Com.HP.App.HPTools
 
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			info.AddValue("Version", Version);
+			info.AddValue("PersistedHashtableVersion", Version);
 			base.GetObjectData(info, context);
 		}
 				

@@ -218,6 +218,8 @@ namespace Com.HP.App.HPTools
       //Define which messaging levels and output formats to use.
       SetDebugOptions();
 
+      SetViewList();
+
       //Create and open all of the debug objects for use.
       OpenDebugOutputSources();
     }

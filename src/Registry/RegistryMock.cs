@@ -259,7 +259,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 foreach(string keypath in m_hklmPathRegValues.Keys)
                 {
-                    position = keypath.IndexOf(path);
+                    position = keypath.IndexOf(path + "\\");
                     if (position != -1)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
@@ -270,7 +270,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 foreach (string keypath in m_hkcrPathRegValues.Keys)
                 {
-                    position = keypath.IndexOf(path);
+                    position = keypath.IndexOf(path + "\\");
                     if (position != -1)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
@@ -281,7 +281,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 foreach (string keypath in m_hkccPathRegValues.Keys)
                 {
-                    position = keypath.IndexOf(path);
+                    position = keypath.IndexOf(path + "\\");
                     if (position != -1)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
@@ -292,7 +292,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 foreach (string keypath in m_hkcuPathRegValues.Keys)
                 {
-                    position = keypath.IndexOf(path);
+                    position = keypath.IndexOf(path + "\\");
                     if (position != -1)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
@@ -303,7 +303,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 foreach (string keypath in m_hkuPathRegValues.Keys)
                 {
-                    position = keypath.IndexOf(path);
+                    position = keypath.IndexOf(path + "\\");
                     if (position != -1)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
@@ -429,7 +429,7 @@ namespace Com.HP.App.HPTools.Registry
         {
             String retValue = String.Empty;
             string nextPath = key.Substring(path.Length + 1);
-            int position = nextPath.IndexOf(System.IO.Path.DirectorySeparatorChar);
+            int position = nextPath.IndexOf('\\');
             if (position != -1)
             {
                 retValue = nextPath.Substring(0, position);

@@ -19,6 +19,7 @@ namespace Com.HP.App.HPTools.Tests
             Assert.Equal(TestRoot.Path + @"\defaults", Preferences.GetValue("DefaultsDirectory"));
             Assert.Equal(TestRoot.Path + @"\products", Preferences.GetValue("ProductsDirectory"));
             Assert.Equal(TestRoot.Path + @"\documentation", Preferences.GetValue("FrameworkDocDirectory"));
+            Assert.Equal(new string[] { "Main" }, Preferences.ViewList);
         }
 
         [Fact]
