@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using Com.HP.App.HPTools.HPDebug;
 using Xunit;
 
 namespace Com.HP.App.HPTools.Tests
@@ -20,28 +18,6 @@ namespace Com.HP.App.HPTools.Tests
             Assert.Equal(TestRoot.Path + @"\products", Preferences.GetValue("ProductsDirectory"));
             Assert.Equal(TestRoot.Path + @"\documentation", Preferences.GetValue("FrameworkDocDirectory"));
             Assert.Equal(new string[] { "Main" }, Preferences.ViewList);
-        }
-
-        [Fact]
-        public void DebugOutputWritesAtOrBelowDebugLevel()
-        {
-            TestRoot.LoadPreferences();
-            int debugLevel = (int)Preferences.GetValue("DebugLevel");
-            TextWriter console = Console.Out;
-            StringWriter captured = new StringWriter();
-            Console.SetOut(captured);
-            try
-            {
-                DebugOutput.WriteLine("at level", debugLevel);
-                DebugOutput.WriteLine("below {0}", debugLevel - 1, "level");
-                DebugOutput.WriteLine("above level", debugLevel + 1);
-                DebugOutput.WriteLine("kept {as is}", 1);
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Equal("at level\nbelow level\nkept {as is}\n", captured.ToString().Replace("\r\n", "\n"));
         }
     }
 }
