@@ -39,6 +39,7 @@ namespace Com.HP.App.HPTools.Tests
             }
             Assert.Equal("at level\nbelow level\nkept {as is}\n", captured.ToString().Replace("\r\n", "\n"));
         }
+
         [Fact]
         public void DebugLogFileWritesDatedLinesAndMovesAFullLogToTheStore()
         {
