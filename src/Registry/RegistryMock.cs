@@ -260,7 +260,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach(string keypath in m_hklmPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position != -1)
+                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -271,7 +271,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach (string keypath in m_hkcrPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position != -1)
+                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -282,7 +282,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach (string keypath in m_hkccPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position != -1)
+                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -293,7 +293,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach (string keypath in m_hkcuPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position != -1)
+                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -304,7 +304,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach (string keypath in m_hkuPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position != -1)
+                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -362,7 +362,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 if (m_hklmPathRegValues.ContainsKey(path))
                 {
-                    m_hklmPathRegValues[path].Add(key, value);
+                    m_hklmPathRegValues[path][key] = value;
                 }
                 else
                 {
@@ -375,7 +375,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 if (m_hkcrPathRegValues.ContainsKey(path))
                 {
-                    m_hkcrPathRegValues[path].Add(key, value);
+                    m_hkcrPathRegValues[path][key] = value;
                 }
                 else
                 {
@@ -388,7 +388,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 if (m_hkccPathRegValues.ContainsKey(path))
                 {
-                    m_hkccPathRegValues[path].Add(key, value);
+                    m_hkccPathRegValues[path][key] = value;
                 }
                 else
                 {
@@ -401,7 +401,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 if (m_hkcuPathRegValues.ContainsKey(path))
                 {
-                    m_hkcuPathRegValues[path].Add(key, value);
+                    m_hkcuPathRegValues[path][key] = value;
                 }
                 else
                 {
@@ -414,7 +414,7 @@ namespace Com.HP.App.HPTools.Registry
             {
                 if (m_hkuPathRegValues.ContainsKey(path))
                 {
-                    m_hkuPathRegValues[path].Add(key, value);
+                    m_hkuPathRegValues[path][key] = value;
                 }
                 else
                 {

@@ -16,6 +16,8 @@ namespace Com.HP.App.HPTools.Tests
             registry.SetBinaryValue(RegistryHive.Users, "Bin", "Data", new byte[] { 1, 2 });
             registry.SetStringValue(RegistryHive.LocalMachine, @"Software\HP\Tools\Debug", "Level", "3");
             registry.SetStringValue(RegistryHive.LocalMachine, @"Software\HP\Fonts", "Size", "10");
+            registry.SetStringValue(RegistryHive.LocalMachine, @"Software\HP\Tools\Trace", "Level", "5");
+            registry.SetStringValue(RegistryHive.LocalMachine, @"Software\HP\Tools\Trace", "Level", "4");
 
             Assert.Equal("toolkit", registry.ReadStringValue(RegistryHive.LocalMachine, @"Software\HP", "Name"));
             Assert.Null(registry.ReadStringValue(RegistryHive.CurrentUser, @"Software\HP", "Name"));
@@ -28,7 +30,9 @@ namespace Com.HP.App.HPTools.Tests
             Assert.False(registry.DoesRegistryKeyExist(RegistryHive.CurrentUser, @"Software\HP", "Missing"));
             Assert.False(registry.DoesRegistryKeyExist(RegistryHive.CurrentConfig, @"Software\HP", "Count"));
 
+            Assert.Equal("4", registry.ReadStringValue(RegistryHive.LocalMachine, @"Software\HP\Tools\Trace", "Level"));
             Assert.Equal(new List<string> { "Tools", "Fonts" }, registry.GetSubKeyNames(RegistryHive.LocalMachine, @"Software\HP"));
+            Assert.Empty(registry.GetSubKeyNames(RegistryHive.LocalMachine, @"HP\Tools"));
         }
     }
 }
