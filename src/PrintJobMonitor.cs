@@ -67,6 +67,8 @@ namespace Com.HP.App.HPTools
         {
             _timer.Dispose();
             _printJobSearch.Dispose();
+            _printJobSearch = new ManagementObjectSearcher("select * from Win32_PrintJob");
+            _timerInitialized = false;
         }
 
         /// <summary>

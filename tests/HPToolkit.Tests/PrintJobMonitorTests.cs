@@ -73,6 +73,14 @@ namespace Com.HP.App.HPTools.Tests
             }
             Thread.Sleep(1500);
             Assert.Equal(0, DocumentCount);
+
+            monitor.StartTracking();
+            for (int i = 0; i < 50 && DocumentCount < 2; i++)
+            {
+                Thread.Sleep(100);
+            }
+            monitor.StopListening();
+            Assert.Equal(2, DocumentCount);
         }
 
         [Fact]
