@@ -281,7 +281,7 @@ namespace Com.HP.App.HPTools
                 bool is64 = false;
                 if (_isWow64Process(procHandle,out is64) != false)
                 {
-                    return !is64; // true if process is native 64-bit
+                    return !is64 && Environment.Is64BitOperatingSystem; // true if process is native 64-bit
                 }
                 int error = Marshal.GetLastWin32Error();
                 
