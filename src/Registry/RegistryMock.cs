@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Com.HP.App.HPTools.Registry
 {
@@ -260,7 +261,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach(string keypath in m_hklmPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
+                    if (position == 0)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -271,7 +272,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach (string keypath in m_hkcrPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
+                    if (position == 0)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -282,7 +283,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach (string keypath in m_hkccPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
+                    if (position == 0)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -293,7 +294,7 @@ namespace Com.HP.App.HPTools.Registry
                 foreach (string keypath in m_hkcuPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
+                    if (position == 0)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
@@ -304,13 +305,13 @@ namespace Com.HP.App.HPTools.Registry
                 foreach (string keypath in m_hkuPathRegValues.Keys)
                 {
                     position = keypath.IndexOf(path + "\\");
-                    if (position == 0 && !subKeys.Contains(GetSubKeyString(keypath, path)))
+                    if (position == 0)
                     {
                         subKeys.Add(GetSubKeyString(keypath, path));
                     }
                 }
             }
-            return subKeys;
+            return subKeys.Distinct().ToList();
         }
 
         public bool DoesRegistryKeyExist(RegistryHive hive, string path, string key)
