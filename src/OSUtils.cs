@@ -275,7 +275,7 @@ namespace Com.HP.App.HPTools
         }
         if (_isWow64Process != null)
         {
-            IntPtr procHandle = OpenProcess(PROCESS_QUERY_INFORMATION, false, (Int32)processId.ToInt32());
+            IntPtr procHandle = OpenProcess(PROCESS_QUERY_INFORMATION, false, processId.ToInt32());
             try
             {
                 bool is64 = false;
@@ -351,8 +351,7 @@ namespace Com.HP.App.HPTools
     /// <returns>the OS description.</returns>
     public static OSVER GetOSVersion()
     {
-      OSVER ver = GetOS();
-      return ver;
+      return GetOS();
     }
 
     #endregion 64 Bit Detection Support

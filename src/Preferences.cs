@@ -99,8 +99,7 @@ namespace Com.HP.App.HPTools
         try
         {
           XmlSerializer xmlSerializer = new XmlSerializer(this.DynXmlType);
-          object temp = xmlSerializer.Deserialize(xmlStream);
-          return temp;
+          return xmlSerializer.Deserialize(xmlStream);
         }
         catch (System.Exception e)
         {
@@ -123,9 +122,8 @@ namespace Com.HP.App.HPTools
     {
       get
       {
-        System.IO.Stream xmlStream = new FileStream((string)GetValue("DefaultsDirectory") + @"\manifest.xml",
-                                                    FileMode.Open,FileAccess.Read, FileShare.Read);
-        return xmlStream;
+        return new FileStream((string)GetValue("DefaultsDirectory") + @"\manifest.xml",
+                              FileMode.Open,FileAccess.Read, FileShare.Read);
       }
     }
 
@@ -264,9 +262,7 @@ namespace Com.HP.App.HPTools
       }
       else if (manValue.dataType.Equals("intPtr"))
       {
-        int ptrVal = Int32.Parse(manValue.Value);
-        IntPtr iPtr = (IntPtr)ptrVal;
-        val = iPtr;
+        val = (IntPtr)Int32.Parse(manValue.Value);
       }
       else if (manValue.dataType.Equals("short"))
       {

@@ -39,7 +39,7 @@ namespace Com.HP.HPXML
             }
             try
             {
-                using (MemoryStream xmlStream = new MemoryStream((byte[])treeData))
+                using (MemoryStream xmlStream = new MemoryStream(treeData))
                 {
                     XmlSerializer xmlSerializer = new XmlSerializer(type);
                 
