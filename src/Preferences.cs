@@ -103,7 +103,7 @@ namespace Com.HP.App.HPTools
         }
         catch (System.Exception e)
         {
-            DebugOutput.WriteLine("---> Preferences.DynamicObj:  Error: "+e.Message, 1);
+            DebugOutput.WriteLine("---> Preferences.DynamicObj:  Error: "+e.Message, (int)DebugOutput.Priority.Important);
 
           throw e;
         }
