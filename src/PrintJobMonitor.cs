@@ -20,7 +20,7 @@ namespace Com.HP.App.HPTools
 
         private static Timer _timer;
         private static TimerCallback _timerDelegate;
-        private int _timerDueTime;
+        private int _timerPeriod;
         private ManagementObjectSearcher _printJobSearch;
 
         private int _delayTime1 = 0;
@@ -57,7 +57,7 @@ namespace Com.HP.App.HPTools
         /// </summary>
         private void Init()
         {
-            _timerDueTime = 1000;
+            _timerPeriod = 1000;
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Com.HP.App.HPTools
             if (!_timerInitialized)
             {
                 _timerDelegate = new TimerCallback(RetrievePrintJobs);
-                _timer = new Timer(_timerDelegate, null, 0, _timerDueTime);
+                _timer = new Timer(_timerDelegate, null, 0, _timerPeriod);
                 _timerInitialized = true;
             }
         }
@@ -136,11 +136,9 @@ namespace Com.HP.App.HPTools
                 {
                     foreach ( ManagementObject printJob in printJobCollection )
                     {
+                        if ( PrintJobChange != null )
                         {
-                            if ( PrintJobChange != null )
-                            {
-                                PrintJobChange( this, printJob );
-                            }
+                            PrintJobChange( this, printJob );
                         }
 
                         printJob.Dispose();
